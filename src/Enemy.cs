@@ -130,9 +130,8 @@ public class Enemy : MonoBehaviour
             Rigidbody Enemyprojectile = Instantiate(projectile, transform.position + transform.forward + transform.up, Quaternion.identity).GetComponent<Rigidbody>();
 
             FindObjectOfType<AudioManager>().AudioTrigger(AudioManager.SoundFXCat.Enemyproj, transform.position,1);
-            // Force uses -forward, away from the way the enemy now faces; attackUpwardsVelocity is
-            // not applied.
-            Enemyprojectile.AddForce(-transform.forward * attackForwardVelocity, ForceMode.Impulse);
+            // Force uses forward, the way the enemy now faces; attackUpwardsVelocity is not applied.
+            Enemyprojectile.AddForce(transform.forward * attackForwardVelocity, ForceMode.Impulse);
 
             attacked = true;
 

@@ -70,8 +70,8 @@ public class PauseMenu : MonoBehaviour
     /// </summary>
     public void LoadMenu()
     {
-        // GameIsPaused is static and is not cleared here.
         Time.timeScale = 1f;
+        GameIsPaused = false;
         SceneManager.LoadScene("MainMenu");
     }
 

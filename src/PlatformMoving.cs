@@ -75,7 +75,7 @@ public class PlatformMoving : MonoBehaviour
             // The first and last points never count as moving up.
             if (currentPointIndex > 0 && currentPointIndex < points.Length - 1)
             {
-                isMovingUp = points[currentPointIndex].position.y > points[currentPointIndex - 1].position.y;
+                isMovingUp = points[currentPointIndex].position.y > points[movingForward ? currentPointIndex - 1 : currentPointIndex + 1].position.y;
             }
             else
             {

@@ -61,6 +61,8 @@ public class SettingsMenu : MonoBehaviour
 
     public void Nextbutton()
     {
+        GrippyPanel.SetActive(false);
+        MenuPanel.SetActive(true);
     }
 
     public void SetVolume (float volume)

@@ -222,13 +222,16 @@ namespace UnityEngine
                 foreach (MonoBehaviour s in scripts) if (s.started && Runs(s)) Send(s, "LateUpdate");
                 foreach (Object o in destroyQueue)
                 {
-                    o.destroyed = true;
                     if (o is GameObject g)
                     {
-                        g.components.ForEach(c => c.destroyed = true);
+                        MarkDestroyed(g);
                         world.Remove(g);
                     }
-                    else ((Component)o).gameObject.components.Remove((Component)o);
+                    else
+                    {
+                        o.destroyed = true;
+                        ((Component)o).gameObject.components.Remove((Component)o);
+                    }
                 }
                 destroyQueue.Clear();
                 invokes.RemoveAll(v => !v.target);
@@ -238,11 +241,7 @@ namespace UnityEngine
         /// <summary>Empties the world and resets time, input, the scene and the engine's settings.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in world)
-            {
-                g.destroyed = true;
-                g.components.ForEach(c => c.destroyed = true);
-            }
+            world.ForEach(MarkDestroyed);
             world.Clear();
             destroyQueue.Clear();
             invokes.Clear();
@@ -255,6 +254,12 @@ namespace UnityEngine
             Screen.Reset();
             QualitySettings.SetQualityLevel(0);
             Application.QuitRequested = false;
+        }
+
+        static void MarkDestroyed(GameObject g)
+        {
+            g.destroyed = true;
+            g.components.ForEach(c => c.destroyed = true);
         }
 
         static bool Runs(MonoBehaviour s) => s && s.enabled && s.gameObject && s.gameObject.activeInHierarchy;

@@ -114,12 +114,14 @@ public class Enemy : MonoBehaviour
     void chase()
     {
         agent.SetDestination(player.position);
+        Enemy_Controller.SetBool("isWalking", true);
     }
 
     void attack()
     {
         // Sets destination to itself so the agent stops moving.
         agent.SetDestination(transform.position);
+        Enemy_Controller.SetBool("isWalking", false);
         transform.LookAt(new Vector3(player.position.x, transform.position.y, player.position.z));
         Enemy_Controller.SetTrigger("isShooting");
 

@@ -65,13 +65,14 @@ public class PauseMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets timeScale before loading, since a static timeScale of 0 would otherwise freeze the
-    /// next scene.
+    /// Resets timeScale and the mixer volume before loading, since a static timeScale of 0 would
+    /// otherwise freeze the next scene and the muted mixer would keep it silent.
     /// </summary>
     public void LoadMenu()
     {
         Time.timeScale = 1f;
         GameIsPaused = false;
+        audioMixer.SetFloat("Volume", 0);
         SceneManager.LoadScene("MainMenu");
     }
 

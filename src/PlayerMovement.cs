@@ -8,6 +8,7 @@ public class PlayerMovement : MonoBehaviour
 
     private Rigidbody rb;
     public bool isGrounded;
+    private int groundContacts;
 
     public bool freeze;
 
@@ -88,16 +89,16 @@ public class PlayerMovement : MonoBehaviour
         if (collision.gameObject.CompareTag("Ground"))
         {
             FindObjectOfType<AudioManager>().AudioTrigger(AudioManager.SoundFXCat.HitGround, transform.position, 1);
-            isGrounded = true;
+            isGrounded = ++groundContacts > 0;
         }
     }
     private void OnCollisionExit(Collision collision)
     {
         if (collision.gameObject.CompareTag("Ground"))
         {
-            // Leaving any Ground collider clears isGrounded, even while another Ground collider is
+            // Ground contacts are counted, so leaving one clears isGrounded only if no other is
             // still touched.
-            isGrounded = false;
+            isGrounded = --groundContacts > 0;
         }
     }
     Vector3 CalculateJumpVelocity(Vector3 startPoint, Vector3 endPoint, float trajectoryHeight)

@@ -8,6 +8,7 @@ public class animationStateController : MonoBehaviour
 {
      Animator animator;
      PlayerMovement playerMovement;
+     int groundContacts;
     //Stuff to do with Character Contorlls
 
 
@@ -77,9 +78,8 @@ public class animationStateController : MonoBehaviour
 
         if (collision.gameObject.CompareTag("Ground"))
         {
-            // Leaving any one Ground collider clears isGrounded even if another Ground collider is
-            // still touching.
-            playerMovement.isGrounded = true;
+            // Ground contacts are counted, so isGrounded clears only when the last one is left.
+            playerMovement.isGrounded = ++groundContacts > 0;
         }
 
     }
@@ -88,7 +88,7 @@ public class animationStateController : MonoBehaviour
     {
         if (collision.gameObject.CompareTag("Ground"))
         {
-            playerMovement.isGrounded = false;
+            playerMovement.isGrounded = --groundContacts > 0;
         }
     }
 }

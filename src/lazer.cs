@@ -23,10 +23,10 @@ public class lazer : MonoBehaviour
     }
     void Update() 
     {
-        // TimeTillDam starts at Time.time + Timer, so the first wrap depends on how long the scene
-        // has run.
+        // TimeTillDam starts at Time.time + Timer, so it wraps on the first Update. It wraps only
+        // after a frame that began at or past Timer, so each cycle keeps one frame at or past Timer.
         TimeTillDam += Time.deltaTime;
-        if (TimeTillDam >= Timer +0.01f)
+        if (TimeTillDam >= Timer + Time.deltaTime)
         {
             TimeTillDam = 0.0f;
         }
@@ -34,7 +34,8 @@ public class lazer : MonoBehaviour
 
     private void OnTriggerStay(Collider other)
     {
-        // Damage applies each physics step while TimeTillDam is between Timer and Timer + 0.01.
+        // Damage applies each physics step of the one frame a cycle when TimeTillDam is at or past
+        // Timer.
         if (other.gameObject.tag == "Player" && TimeTillDam >= Timer)
         {
             other.gameObject.GetComponent<PlayerHealth>().TakeDamage(Damage);

@@ -153,17 +153,24 @@ public class LevelTests : World
         GameObject player = NewPlayer(Vector3.zero), laser = Level.Box("Laser", Vector3.zero, true);
         var health = player.AddComponent<PlayerHealth>();
         health.healthBar = Level.HealthBar();
-        var beam = laser.AddComponent<lazer>();
-        beam.Damage = 10;
-        beam.Timer = 0.095f;
-        int[] seen = Enumerable.Range(0, 12).Select(_ =>
+        int[] Burn(GameObject laser, float timer)
         {
-            Engine.Step();
-            Physics.Stay(Body(player), Body(laser));
-            return health.currentHealth;
-        }).ToArray();
-        Assert.Equal(new[] { 100, 100, 100, 100, 100, 90, 90, 90, 90, 90, 90, 80 }, seen);
+            var beam = laser.AddComponent<lazer>();
+            beam.Damage = 10;
+            beam.Timer = timer;
+            return Enumerable.Range(0, 12).Select(_ =>
+            {
+                Engine.Step();
+                Physics.Stay(Body(player), Body(laser));
+                return health.currentHealth;
+            }).ToArray();
+        }
+        Assert.Equal(new[] { 100, 100, 100, 100, 100, 90, 90, 90, 90, 90, 90, 80 }, Burn(laser, 0.095f));
         Assert.Equal(2, Sounds("damageTaken"));
+
+        // A timer that comes due between two frames still burns once a cycle.
+        laser.SetActive(false);
+        Assert.Equal(new[] { 80, 80, 80, 80, 80, 80, 70, 70, 70, 70, 70, 70 }, Burn(Level.Box("Laser", Vector3.zero, true), 0.105f));
     }
 
     [Fact]

@@ -41,7 +41,7 @@ public class MenuTests : World
 
         Tap(KeyCode.Escape);
         menu.LoadMenu();
-        Assert.Equal((1f, "MainMenu"), (Time.timeScale, Scene));
+        Assert.Equal((1f, 0f, "MainMenu"), (Time.timeScale, Volume, Scene));
         Object.Destroy(menu.gameObject);
         PauseMenu next = NewPauseMenu();
         Tap(KeyCode.Escape);

@@ -101,7 +101,12 @@ public class PlayerTests : World
         Assert.Equal(new[] { true, false, true, false, true, true, false, true }, names.Select(animator.GetBool));
         Engine.Step();
         Assert.Equal(new[] { true, false, true, false, false, false, false, false }, names.Select(animator.GetBool));
+        GameObject step = Level.Box("Step", Vector3.zero, tag: "Ground");
+        Physics.Enter(Body(player), Body(step));
         Physics.Exit(Body(player), Body(ground));
+        Engine.Step();
+        Assert.Equal(new[] { true, false, true, false, false, false, false, false }, names.Select(animator.GetBool));
+        Physics.Exit(Body(player), Body(step));
         Assert.False(player.GetComponent<PlayerMovement>().isGrounded);
     }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 // Start of the Swing script.
 public class Swing : MonoBehaviour
 {
-    Vector3 Swingg;
+    Vector3 swingPoint;
     // Rope settings.
 
     float maxSwinging = 25.0f;
@@ -114,13 +114,13 @@ public class Swing : MonoBehaviour
         // hit.
         hooked = true;
         if (predictionHit.point == Vector3.zero) return;
-        Swingg = predictionHit.point;
+        swingPoint = predictionHit.point;
         joint = player.gameObject.AddComponent<SpringJoint>();
         // With no connected body, connectedAnchor is a world position.
         joint.autoConfigureConnectedAnchor = false;
-        joint.connectedAnchor = Swingg;
+        joint.connectedAnchor = swingPoint;
         FindObjectOfType<AudioManager>().AudioTrigger(AudioManager.SoundFXCat.HitHook, transform.position, 1);
-        float distanceFromPoint = Vector3.Distance(player.position, Swingg);
+        float distanceFromPoint = Vector3.Distance(player.position, swingPoint);
 
         //The distance grapple will try to keep from grapple point. 
         joint.maxDistance = distanceFromPoint * springMaxDis;
@@ -144,7 +144,7 @@ public class Swing : MonoBehaviour
     }
     private void OnDrawGizmos()
     {
-        Gizmos.DrawWireSphere(Swingg, 1);
+        Gizmos.DrawWireSphere(swingPoint, 1);
     }
     void StopSwinging()
     {
@@ -162,10 +162,10 @@ public class Swing : MonoBehaviour
         // If not grappling, don't draw rope.
         if (!joint) return;
 
-        currentGrapplePosition = Vector3.Lerp(currentGrapplePosition, Swingg, Time.deltaTime * 8f);
+        currentGrapplePosition = Vector3.Lerp(currentGrapplePosition, swingPoint, Time.deltaTime * 8f);
 
         lr.SetPosition(0, hookTip.position);
-        lr.SetPosition(1, Swingg);
+        lr.SetPosition(1, swingPoint);
     }
     /// <summary>
     /// Drawn in LateUpdate so the rope starts at hookTip's position for this frame.

@@ -18,7 +18,7 @@ public class Enemy : MonoBehaviour
 
     //walking states
     public Vector3 Walking;
-    bool WalkingPoint;
+    bool walkPointSet;
     public float Range;
 
     //ranges
@@ -77,19 +77,19 @@ public class Enemy : MonoBehaviour
 
     void walking()
     {
-        if(!WalkingPoint)
+        if(!walkPointSet)
         {
             SearchWalkPoint();
 
         }
-        if(WalkingPoint)
+        if(walkPointSet)
         {
             agent.SetDestination(Walking);
         }
         // Within 1 unit of the walk point, a new one is picked on the next call.
         if ((transform.position - Walking).magnitude < 1)
         {
-            WalkingPoint = false;
+            walkPointSet = false;
         }
 
         Enemy_Controller.SetBool("isWalking", true);
@@ -106,7 +106,7 @@ public class Enemy : MonoBehaviour
         // frame.
         if (Physics.Raycast(Walking, -transform.up, 2f, IsGround))
         {
-            WalkingPoint = true;
+            walkPointSet = true;
         }
 
     }

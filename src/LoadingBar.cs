@@ -40,8 +40,8 @@ public class LoadingBar : MonoBehaviour
             PlayButton.SetActive(true);
         }
     }
-     public void loadingStatus(float New)
+     public void loadingStatus(float amount)
     {
-        progress = loadingBar.value + New;
+        progress = loadingBar.value + amount;
     }
 }

@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class PlayButton : MonoBehaviour
 {
-   public void Play(string MainMenu)
+   public void Play(string sceneName)
    {
-        SceneManager.LoadScene(MainMenu);
+        SceneManager.LoadScene(sceneName);
    }
 }
